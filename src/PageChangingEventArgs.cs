@@ -1,0 +1,4 @@
+namespace Founder.Year_2021_Rep.CustomControl
+{
+    public delegate void PageChangingRouteEventHandler(object sender, PageChangingEventArgs e);
+}
