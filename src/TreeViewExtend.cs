@@ -13,7 +13,7 @@ namespace Founder.Year_2021_Rep.CustomControl
         /// Gives TreeView a writable selection, since the built-in SelectedItem is read-only.
         /// </summary>
         public static readonly DependencyProperty SelectedItemExtendProperty =
-            DependencyProperty.Register("SelectedItemExtend", typeof(object), typeof(TreeViewExtend), new UIPropertyMetadata(null));
+            DependencyProperty.Register("SelectedItemExtend", typeof(object), typeof(TreeViewExtend), new UIPropertyMetadata(null, OnSelectedItemExtendChanged));
 
         /// <summary>
         /// 初始化 <see cref="TreeViewExtend"/> 类的新实例。
@@ -26,6 +26,17 @@ namespace Founder.Year_2021_Rep.CustomControl
         }
 
         #region 包含的操作
+
+        /// <summary>
+        /// Called when [selected item extend changed].
+        /// </summary>
+        /// <param name="d">The dependency object.</param>
+        /// <param name="e">The instance containing the event data.</param>
+        private static void OnSelectedItemExtendChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            TreeViewExtend obj = (TreeViewExtend)d;
+            obj.SetSelectedItemExtend(obj, e.NewValue);
+        }
 
         /// <summary>
         /// Treeview的选中项发生变化的时候
@@ -85,8 +96,8 @@ namespace Founder.Year_2021_Rep.CustomControl
             // 设置选中的项，同时设置SelectedItemChanged事件
             set
             {
-                // Bindings and styles write through SetValue directly, so the search for the item
-                // to select runs only when this setter is called from code.
+                // Bindings and styles write through SetValue directly and reach the search through
+                // the change callback; a set from code searches here again, even for an unchanged value.
                 this.SetValue(SelectedItemExtendProperty, value);
                 SetSelectedItemExtend(this, value);
             }
