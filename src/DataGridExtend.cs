@@ -146,7 +146,7 @@ namespace Founder.Year_2021_Rep.CustomControl
             this.RaiseEvent(eventArg);
 
             if (OnRowClickHandler == null) { return; }
-            OnRowClickHandler(this, new DataGridRowEventArgs(sender as DataGridRow));
+            OnRowClickHandler(this, new DataGridRowEventArgs(dr));
         }
 
         /// <summary>
