@@ -172,16 +172,16 @@ new UIPropertyMetadata(false));
             {
                 if (checkbox.IsChecked.Value)
                 {
-                    foreach (Node itor in this._nodeList)
+                    foreach (Node node in this._nodeList)
                     {
-                        itor.IsSelected = true;
+                        node.IsSelected = true;
                     }
                 }
                 else
                 {
-                    foreach (Node itor in this._nodeList)
+                    foreach (Node node in this._nodeList)
                     {
-                        itor.IsSelected = false;
+                        node.IsSelected = false;
                     }
                 }
             }
@@ -189,15 +189,15 @@ new UIPropertyMetadata(false));
             {
                 // Counts ticked real entries. With the select-all node plus three entries, ticking
                 // all three gives 3 == 4 - 1 and ticks select-all; any untick clears it.
-                int icount = 0;
-                foreach (Node itor in this._nodeList)
+                int selectedCount = 0;
+                foreach (Node node in this._nodeList)
                 {
-                    if (itor.IsSelected && itor.Title != "全选")
+                    if (node.IsSelected && node.Title != "全选")
                     {
-                        icount++;
+                        selectedCount++;
                     }
                 }
-                if (icount == this._nodeList.Count - 1)
+                if (selectedCount == this._nodeList.Count - 1)
                 {
 
                     // A select-all node exists whenever any node does, so this lookup finds one
@@ -230,19 +230,19 @@ new UIPropertyMetadata(false));
             // apart and never match, and DefaultText normally matches nothing.
             if (!string.IsNullOrEmpty(this.Text))
             {
-                string[] strarray = this.Text.Split(',');
-                for (int i = 0; i < strarray.Length; i++)
+                string[] titles = this.Text.Split(',');
+                for (int i = 0; i < titles.Length; i++)
                 {
-                    Node obj = this._nodeList.FirstOrDefault(a => a.Title == strarray[i]);
+                    Node obj = this._nodeList.FirstOrDefault(a => a.Title == titles[i]);
                     if (obj != null)
                     {
-                        List<Node> objList = this._nodeList.ToList().FindAll(x => x.Title == strarray[i]);
+                        List<Node> objList = this._nodeList.ToList().FindAll(x => x.Title == titles[i]);
                         objList.ForEach(p => p.IsSelected = true);
                     }
                 }
                 // If no real entry is left unticked, select-all is ticked as well.
-                Node objTemp = this._nodeList.FirstOrDefault(itor => itor.IsSelected == false && itor.Title != "全选");
-                if (objTemp == null) this._nodeList.FirstOrDefault(item => item.Title == "全选").IsSelected = true;
+                Node unselectedNode = this._nodeList.FirstOrDefault(node => node.IsSelected == false && node.Title != "全选");
+                if (unselectedNode == null) this._nodeList.FirstOrDefault(item => item.Title == "全选").IsSelected = true;
             }
         }
 
